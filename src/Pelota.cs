@@ -121,8 +121,8 @@ if (Juego.pelotaOk) { //No deberiamos tener que comprobarlo pero para colisiones
 	// Touching the walls costs a life, handled in Juego.Update.
 	if (collision.transform.tag == "paredes") Juego.vidaOk = true;
 	if (collision.transform.tag == "gato") {
-		gui.vidaBola--;
-		if (gui.vidaBola == 0) Juego.fin = 2;
+		GameHud.vidaBola--;
+		if (GameHud.vidaBola == 0) Juego.fin = 2;
 	}
 } else estelaOk = false; //if pelotaok
 } //onc	
