@@ -320,9 +320,10 @@ public void BorrarPantalla () {
 pelota.parent = null;
 	Destroy(GameObject.Find("Pelota"+numPelota));
 	GenerarPantalla();
-	// Lives and score reset after the new board and ball are created.
+	// Lives, score and the eliminated count reset after the new board and ball are created.
 	vidas = 3;
 	puntos = 0;
+	restLadrillos = 0;
 } // BorrarPantalla()
 public void OnCollisionEnter(Collision collision) {
 }

@@ -180,6 +180,7 @@ public class JuegoTests : EscenaTest
         Assert.Same(escena.raqueta.transform, escena.juego.pelota.parent);
         Assert.Equal(3, escena.juego.vidas);
         Assert.Equal(0, Juego.puntos);
+        Assert.Equal(0, Juego.restLadrillos);
         Assert.Equal(0, Juego.fin);
     }
 }
