@@ -83,7 +83,7 @@ static string NombreColor(Color c)
 // The scene, built in code as the engine would load it, and the engine's calls into its scripts.
 public class Escena
 {
-    public readonly GameObject ladrilloInicial, ladrillos, cam3D, cam2D, raqueta, paredes, gato, area, plano, inclinado, seguidor, cubo;
+    public readonly GameObject ladrilloInicial, ladrillos, cam3D, cam2D, raqueta, paredes, gato, area, plano, inclinado, seguidor;
     public readonly Juego juego;
     public readonly GameHud gameHud;
     public readonly Gui gui;
@@ -141,8 +141,7 @@ public class Escena
         FollowTransform follow = seguidor.AddComponent<FollowTransform>();
         follow.targetTransform = raqueta.transform;
         follow.faceForward = true;
-        cubo = new GameObject("Cubo");
-        cubo.AddComponent<CuboAnim>();
+        new GameObject("Cubo").AddComponent<CuboAnim>();
     }
 
     // One frame: Start on the scripts new to the scene, then FixedUpdate, Update and OnPreCull.

@@ -19,7 +19,7 @@ namespace UnityEngine
             clone.transform.position = position;
             List<Component> copies = source.components.Where(c => !(c is Transform)).Select(c => c.Copy()).ToList();
             foreach (Component c in copies) clone.Add(c);
-            foreach (Component c in copies) Component.Awake(c);
+            foreach (Component c in copies) Component.CallAwake(c);
             return original is GameObject ? clone : clone.transform;
         }
 
@@ -74,7 +74,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new()
         {
             T component = Add(new T());
-            Component.Awake(component);
+            Component.CallAwake(component);
             return component;
         }
 
@@ -103,7 +103,7 @@ namespace UnityEngine
             return (Component)MemberwiseClone();
         }
 
-        internal static void Awake(Component component)
+        internal static void CallAwake(Component component)
         {
             MethodInfo awake = component.GetType().GetMethod("Awake", Type.EmptyTypes);
             if (awake != null) awake.Invoke(component, null);
