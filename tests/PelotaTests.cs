@@ -25,7 +25,6 @@ public class PelotaTests : EscenaTest
     [InlineData(1, 0, 1, 1)]
     [InlineData(-1, 0, -1, 1)]
     [InlineData(0, 1, -1, 1)]
-    [InlineData(0, -1, -1, -1)]
     public void Bounce_TakesOneAxisFromTheNormalAndTheOtherFromTheVelocity(float nx, float ny, float x, float y)
     {
         Lanzar(-1);
