@@ -99,9 +99,7 @@ public class Escena
         ladrillos = new GameObject("Ladrillos");
         ladrillos.transform.position = new Vector3(0, 0, 1);
         cam3D = new GameObject("Cam3D");
-        Camera camara = cam3D.AddComponent<Camera>();
-        camara.projectionMatrix = Perspectiva();
-        camara.worldToCameraMatrix = Vista();
+        cam3D.AddComponent<Camera>().worldToCameraMatrix = Vista();
         cam2D = new GameObject("Cam2D");
         cam2D.AddComponent<Camera>().enabled = false;
 
@@ -176,14 +174,6 @@ public class Escena
     {
         MethodInfo metodo = script.GetType().GetMethod(mensaje);
         if (metodo != null) metodo.Invoke(script, argumentos.Length == 0 ? null : argumentos);
-    }
-
-    // A perspective of 60 degrees for a 4:3 screen, near 0.3 and far 1000.
-    static Matrix4x4 Perspectiva()
-    {
-        Matrix4x4 m = Matrix4x4.identity;
-        m[0] = 1.3F; m[5] = 1.73F; m[10] = -1.0006F; m[11] = -1; m[14] = -0.6F; m[15] = 0;
-        return m;
     }
 
     // A camera at (0, 1, -10) looking along world z; camera space looks along its own -z.

@@ -24,12 +24,13 @@ public static int restLadrillos = 0;
 	public static int idLadrilloOff = -1;
 	
 public Transform pelota;
+private Transform pelotaIni;
 	private int numPelota = 0;
 public static bool pelotaOk = false;
 public static bool vidaOk = false;
 /// <summary>
-/// Other scripts set fin directly; Update only handles input while it is 0, and BorrarPantalla only
-/// resets it from 1.
+/// Other scripts set fin directly; Update only handles input while it is 0, and BorrarPantalla
+/// resets it to 0.
 /// </summary>
 public static int fin = 0; //0=juego 1=sin vidas 2=ganado
 public int vidas = 3;
@@ -63,6 +64,7 @@ LowPassValue = Input.acceleration;
 	
 	raqueta = transform;
 	LadrilloIni = GameObject.Find("LadrilloInicial").transform;
+	pelotaIni = pelota;
 	padre = GameObject.Find("Ladrillos").transform;
 	luz = GameObject.Find("Luz-Spot").transform;
 	
@@ -89,11 +91,14 @@ if (dir.sqrMagnitude > 1)
 dir.Normalize();
 
 //**********************Luz que sigue a la bola
+// After the last life the ball is destroyed and there is none until the restart.
+if (pelota != null) {
 	float bolaX = pelota.position.x; float bolaY = pelota.position.y;
 	Vector3 luzPos = luz.position;
 	luzPos.x = bolaX; luz.position = luzPos;
 	luzPos = luz.position;
 	luzPos.y = bolaY; luz.position = luzPos;
+}
 //**********************FIN
 	
 if (vidaOk==true){
@@ -219,9 +224,9 @@ for (int i=0;i<LadrillosIds.Length;i++) {
 			// Row is the integer part of index/columns plus 1; for slot 32 that gives 3.
 			if (UnityBuiltins.parseInt(div)+1 != fila) fila=UnityBuiltins.parseInt(div)+1;
 			columna = (float) ( div + 1 - fila);
-			// The fractional part of index/columns times 10 becomes the X offset; slot 32 gives
-			// 0.133, so offset 1.
-			columna = UnityBuiltins.parseInt(columna * 10);
+			// The fractional part of index/columns times columnas, rounded, becomes the X offset; slot
+			// 32 gives 0.133, so offset 2.
+			columna = Mathf.Round(columna * columnas);
 			posIni = LadrilloIni.position;
 			posIni.x += columna;
 			posIni.y -= (fila-1) * 0.527F; //0.54
@@ -246,9 +251,9 @@ GenerarPelota();
 	
 } // funcion
 public void GenerarLadrillo(int num) {
-	// Only adds bricks while live bricks plus the new ones stay below the grid size, so the search
-	// loop can end.
-	if (numLadrillos-restLadrillos+num < LadrillosIds.Length) {
+	// Only adds bricks while live bricks plus the new ones stay below the slots that the row and
+	// column ranges reach, so the search loop can end.
+	if (numLadrillos-restLadrillos+num < (filas-1)*(columnas-1)) {
 	numLadrillos+=num;
 int aux = 0; int azar;
 float fila,columna;
@@ -270,7 +275,7 @@ columna = Random.Range(1,columnas);
 		div = azar/(double) columnas;
 			if (UnityBuiltins.parseInt(div)+1 != fila) fila=UnityBuiltins.parseInt(div)+1;
 			columna = (float) ( div + 1 - fila);
-			columna = UnityBuiltins.parseInt(columna * 10);
+			columna = Mathf.Round(columna * columnas);
 			posIni = LadrilloIni.position;
 			posIni.x += columna;
 			posIni.y -= (fila-1) * 0.527F; //0.54
@@ -308,7 +313,7 @@ pelota = (Transform)Instantiate(pelota, pos, Quaternion.identity);
 	pelotaOk=false;
 }
 public void BorrarPantalla () {
-	if (fin==1) fin=0;
+	fin=0;
     for  ( int i = 0;  i < LadrillosIds.Length;  i++)    {
 		 if (LadrillosIds[i]==true) {
 			Destroy(GameObject.Find(i+""));
@@ -316,8 +321,9 @@ public void BorrarPantalla () {
 			 }
 		
 	}
-// Detached before destroying so the ball is not kept under the paddle.
-pelota.parent = null;
+// Detached before destroying so the ball is not kept under the paddle; after the last life it is
+// gone, and the first ball is cloned again.
+if (pelota != null) pelota.parent = null; else pelota = pelotaIni;
 	Destroy(GameObject.Find("Pelota"+numPelota));
 	GenerarPantalla();
 	// Lives, score and the eliminated count reset after the new board and ball are created.

@@ -27,6 +27,8 @@ public class ObliqueNear : MonoBehaviour
 	/// </summary>
 	public virtual void OnPreCull ()
 	{
+		// Starts from the lens' projection, not the one this script set last frame.
+		camera.ResetProjectionMatrix();
 		Matrix4x4 projection = camera.projectionMatrix;
 		Matrix4x4 toCameraSpace = camera.worldToCameraMatrix;
 		Vector3 pos = toCameraSpace.MultiplyPoint(plane.position);

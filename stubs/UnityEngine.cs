@@ -37,6 +37,18 @@ namespace UnityEngine
             foreach (Transform child in gameObject.transform.children) Remove(child.gameObject);
         }
 
+        // As in the engine, a destroyed object compares equal to null.
+        public static bool operator ==(Object a, Object b) { return ReferenceEquals(Vivo(a), Vivo(b)); }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object o) { return base.Equals(o); }
+        public override int GetHashCode() { return base.GetHashCode(); }
+
+        static Object Vivo(Object o)
+        {
+            GameObject gameObject = o as GameObject ?? (o as Component)?.gameObject;
+            return gameObject is not null && GameObject.scene.Contains(gameObject) ? o : null;
+        }
+
         // Host's part: every live component of type T, the way the engine finds what to send messages to.
         public static T[] FindObjectsOfType<T>() where T : Component
         {
@@ -219,6 +231,20 @@ namespace UnityEngine
     {
         public Matrix4x4 projectionMatrix = Matrix4x4.identity;
         public Matrix4x4 worldToCameraMatrix = Matrix4x4.identity;
+
+        // Back to the projection of the camera's lens, here the engine's default one: 60 degrees high,
+        // near 0.3, far 1000, on the screen's aspect.
+        public void ResetProjectionMatrix()
+        {
+            float f = 1 / (float)Math.Tan(Math.PI / 6), near = 0.3F, far = 1000;
+            projectionMatrix = Matrix4x4.identity;
+            projectionMatrix[0] = f * Screen.height / Screen.width;
+            projectionMatrix[5] = f;
+            projectionMatrix[10] = (near + far) / (near - far);
+            projectionMatrix[11] = -1;
+            projectionMatrix[14] = 2 * near * far / (near - far);
+            projectionMatrix[15] = 0;
+        }
     }
 
     public class ContactPoint

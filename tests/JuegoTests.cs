@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -22,7 +23,7 @@ public class JuegoTests : EscenaTest
             Assert.True(ladrillo.rigidbody.isKinematic);
             Assert.False(ladrillo.rigidbody.useGravity);
             Assert.Contains(ladrillo.renderer.material.color, colores);
-            Assert.Equal(inicio.x + (int)((float)(slot / 15.0 + 1 - (slot / 15 + 1)) * 10), ladrillo.transform.position.x, 4);
+            Assert.Equal(inicio.x + slot % 15, ladrillo.transform.position.x, 4);
             Assert.Equal(inicio.y - slot / 15 * 0.527F, ladrillo.transform.position.y, 4);
             Assert.Equal(1.23F, ladrillo.transform.localPosition.z, 4);
             Assert.Equal(9, ladrillo.gameObject.layer);
@@ -121,6 +122,18 @@ public class JuegoTests : EscenaTest
     }
 
     [Fact]
+    public async Task NewBricks_TakeOnlyTheSlotsTheRowsAndColumnsReach_EachInItsOwnPlace()
+    {
+        escena.juego.GenerarLadrillo(115);
+        Assert.Equal(125, Juego.numLadrillos);
+        Assert.Equal(125, Tablero().Select(l => l.transform.position.x + " " + l.transform.position.y).Distinct().Count());
+        // Four more would pass the 126 slots of rows 1 to 9 and columns 1 to 14: none are added.
+        Task alta = Task.Run(() => escena.juego.GenerarLadrillo(4));
+        Assert.Same(alta, await Task.WhenAny(alta, Task.Delay(5000)));
+        Assert.Equal(125, Juego.numLadrillos);
+    }
+
+    [Fact]
     public void LastBrickBroken_WinsTheBoard()
     {
         Lanzar(0);
@@ -181,6 +194,11 @@ public class JuegoTests : EscenaTest
         Assert.Equal(3, escena.juego.vidas);
         Assert.Equal(0, Juego.puntos);
         Assert.Equal(0, Juego.restLadrillos);
+        Assert.Equal(0, Juego.fin);
+
+        Juego.fin = 2;
+        escena.gameHud.Restart(0);
+        escena.juego.Update();
         Assert.Equal(0, Juego.fin);
     }
 }

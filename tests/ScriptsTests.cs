@@ -73,5 +73,15 @@ public class ScriptsTests : EscenaTest
         Assert.Equal(6 * cerca.y, cerca.w, 3);
         foreach (int i in new[] { 0, 1, 3, 4, 5, 7, 8, 9, 11, 12, 13, 15 })
             Assert.Equal(antes[i], m[i]);
+
+        // Turning the camera and back gives the same matrix again: each frame starts from the lens.
+        Matrix4x4 vista = camara.worldToCameraMatrix, girada = vista;
+        girada[4] = 0.5F;
+        camara.worldToCameraMatrix = girada;
+        escena.cam3D.GetComponent<ObliqueNear>().OnPreCull();
+        camara.worldToCameraMatrix = vista;
+        escena.cam3D.GetComponent<ObliqueNear>().OnPreCull();
+        for (int i = 0; i < 16; i++)
+            Assert.Equal(m[i], camara.projectionMatrix[i], 4);
     }
 }
