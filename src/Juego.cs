@@ -103,7 +103,7 @@ if (pelota != null) {
 	
 if (vidaOk==true){
 vidaOk=false;
-vidas=(int)(vidas-1);
+vidas=vidas-1;
 	// The trail is detached before destroying so it is not left parented to the ball being
 	// removed.
 	GameObject.Find("Estela").transform.parent = null;
@@ -111,7 +111,7 @@ vidas=(int)(vidas-1);
 	Destroy(GameObject.Find("Pelota"+numPelota));
 	// Each new ball gets a fresh name suffix so Find("Pelota"+numPelota) hits only the current
 	// ball.
-	numPelota = (int) (numPelota+1);
+	numPelota = numPelota+1;
 if (vidas > 0)
 GenerarPelota();
 else 
@@ -184,7 +184,7 @@ Destroy(ladrilloToDestroy);
 idLadrilloOff = -1;
 // restLadrillos counts destroyed bricks; the board is won when it catches up with numLadrillos,
 // which grows as bricks are added.
-restLadrillos = (int)(restLadrillos+1);
+restLadrillos = restLadrillos+1;
 	if (restLadrillos == numLadrillos)
 		fin = 2;
 }
@@ -268,7 +268,7 @@ columna = Random.Range(1,columnas);
 	if (LadrillosIds[azar]==false) {
 	// Same slot bookkeeping as GenerarPantalla so FixedUpdate can find and clear this brick by
 	// name.
-	LadrillosIds[azar = (int) (fila*columnas+columna-1)] = true;
+	LadrillosIds[azar] = true;
 
 	
 		

@@ -35,7 +35,7 @@ public class ObliqueNear : MonoBehaviour
 		// The clip plane faces world down through plane.position.
 		Vector3 normal = toCameraSpace.MultiplyVector(-Vector3.up);
 		normal.Normalize();
-		Vector4 p = (Vector4) normal;
+		Vector4 p = normal;
 		p.w = -Vector3.Dot(normal, pos);
 		camera.projectionMatrix = CalculateObliqueMatrix(projection, p);
 	}
