@@ -66,12 +66,12 @@ public class GameHud : MonoBehaviour
 		GUI.Box(new Rect(5, 10, 80, 80), new GUIContent(String.Empty, iconHisterica));
 		// Every text is drawn twice, the second one a pixel right and down in the "labelSombra"
 		// style, so the styled copy lands on top.
-		GUI.Label(new Rect(95, 3, 500, 100), "Puntos: " + Juego.puntos + String.Empty);
-		GUI.Label(new Rect(96, 4, 500, 100), "Puntos: " + Juego.puntos + String.Empty, "labelSombra");
-		GUI.Label(new Rect(95, 30, 500, 100), "Salidos: " + Juego.numLadrillos + String.Empty);
-		GUI.Label(new Rect(96, 31, 500, 100), "Salidos: " + Juego.numLadrillos + String.Empty, "labelSombra");
-		GUI.Label(new Rect(95, 59, 500, 100), "Eliminados: " + Juego.restLadrillos + String.Empty);
-		GUI.Label(new Rect(96, 60, 500, 100), "Eliminados: " + Juego.restLadrillos + String.Empty, "labelSombra");
+		GUI.Label(new Rect(95, 3, 500, 100), "Puntos: " + Juego.puntos);
+		GUI.Label(new Rect(96, 4, 500, 100), "Puntos: " + Juego.puntos, "labelSombra");
+		GUI.Label(new Rect(95, 30, 500, 100), "Salidos: " + Juego.numLadrillos);
+		GUI.Label(new Rect(96, 31, 500, 100), "Salidos: " + Juego.numLadrillos, "labelSombra");
+		GUI.Label(new Rect(95, 59, 500, 100), "Eliminados: " + Juego.restLadrillos);
+		GUI.Label(new Rect(96, 60, 500, 100), "Eliminados: " + Juego.restLadrillos, "labelSombra");
 		int numero;
 		// Integer percentage, truncated; for example 15 eliminated of 60 out gives 1500 / 60 = 25.
 		if (Juego.restLadrillos != 0){

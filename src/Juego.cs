@@ -93,11 +93,9 @@ dir.Normalize();
 //**********************Luz que sigue a la bola
 // After the last life the ball is destroyed and there is none until the restart.
 if (pelota != null) {
-	float bolaX = pelota.position.x; float bolaY = pelota.position.y;
 	Vector3 luzPos = luz.position;
-	luzPos.x = bolaX; luz.position = luzPos;
-	luzPos = luz.position;
-	luzPos.y = bolaY; luz.position = luzPos;
+	luzPos.x = pelota.position.x;
+	luzPos.y = pelota.position.y; luz.position = luzPos;
 }
 //**********************FIN
 	
