@@ -190,7 +190,7 @@ restLadrillos = restLadrillos+1;
 }
 public void GenerarPantalla () {
 	numLadrillos=10;
-int aux = 0;
+int colocados = 0;
 float fila,columna;
 Random.seed = Random.Range(0,1000);
 // Loops until 10 distinct free slots are marked, so the grid must have at least that many
@@ -202,9 +202,9 @@ columna = Random.Range(1,columnas);
 	// Index is fila*columnas+columna-1; for fila 2, columna 3 with 15 columns that is slot 32.
 	if (LadrillosIds[(int) (fila*columnas+columna-1)]==false) {
 	LadrillosIds[(int) (fila*columnas+columna-1)] = true;
-	aux+=1;
+	colocados+=1;
 	}
-	if (aux>=numLadrillos)
+	if (colocados>=numLadrillos)
 	break;
 } //while
 
@@ -231,7 +231,7 @@ for (int i=0;i<LadrillosIds.Length;i++) {
 		bloqueActual = (Transform)Instantiate(ladrillo, posIni, Quaternion.identity);
 	bloqueActual.rigidbody.isKinematic=true;
 	bloqueActual.rigidbody.useGravity=false;
-	bloqueActual.renderer.material.color = Colores[Random.Range(0,5)];
+	bloqueActual.renderer.material.color = Colores[Random.Range(0,Colores.Length)];
 		bloqueActual.name = ""+i;
 		bloqueActual.parent = padre;
 			float nuevoZ = 1.23F;
@@ -253,7 +253,7 @@ public void GenerarLadrillo(int num) {
 	// column ranges reach, so the search loop can end.
 	if (numLadrillos-restLadrillos+num < (filas-1)*(columnas-1)) {
 	numLadrillos+=num;
-int aux = 0; int azar;
+int colocados = 0; int azar;
 float fila,columna;
 Random.seed = Random.Range(0,1000);
 Transform bloqueActual = null;
@@ -281,17 +281,17 @@ columna = Random.Range(1,columnas);
 			// object.
 			posIni.z -=4;
 		bloqueActual = (Transform)Instantiate(ladrillo, posIni, Quaternion.identity);
-	bloqueActual.renderer.material.color = Colores[Random.Range(0,5)];
+	bloqueActual.renderer.material.color = Colores[Random.Range(0,Colores.Length)];
 		bloqueActual.name = ""+azar;
 		bloqueActual.parent = padre;
 		bloqueActual.gameObject.layer=9;
 			Vector3 pos = bloqueActual.transform.localEulerAngles;
 			pos.x = 90; bloqueActual.transform.localEulerAngles = pos;
 		
-	aux+=1;
+	colocados+=1;
 	
 	} //if
-	if (aux>=num)
+	if (colocados>=num)
 	break;
 	} //while
 	} //if lenght
